@@ -210,6 +210,6 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	// Bikegarage.cs imports this namespace and uses nothing of it.
+	// BikeGarage.cs imports this namespace and uses nothing of it.
 	static class SceneManager { }
 }
