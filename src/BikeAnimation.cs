@@ -48,7 +48,7 @@ public class BikeAnimation : MonoBehaviour
 	void Start ()
 	{
 
-		DG.Tweening.DOTween.Init(true, true, DG.Tweening.LogBehaviour.Verbose).SetCapacity(200, 10);
+		DOTween.Init(true, true, LogBehaviour.Verbose).SetCapacity(200, 10);
 
 		StarsEnd = new List<GameObject> ();
 		StarsEnd.Clear ();
@@ -144,11 +144,11 @@ public class BikeAnimation : MonoBehaviour
 		}
 
 		Time.timeScale = slowspeed;
-		base.StartCoroutine("RestartLevel");
+		StartCoroutine("RestartLevel");
 	
 		// This raises MatrixEffect from slowspeed back to 1 over two seconds. Update copies it
 		// into timeScale only while crashed and until StopMatrixEffect sets MatrixStop.
-		DOTween.To (() => MatrixEffect, x=> MatrixEffect = x,1,2.0f).SetEase(DG.Tweening.Ease.OutSine).OnComplete(StopMatrixEffect);
+		DOTween.To (() => MatrixEffect, x=> MatrixEffect = x,1,2.0f).SetEase(Ease.OutSine).OnComplete(StopMatrixEffect);
 	}
 
 	public void SpeedUpCowBoy()
