@@ -76,7 +76,7 @@ public class BikeAnimation : MonoBehaviour
 		animator=player.GetComponent<Animator>();
 		myPosition = player.localPosition;
 		myRotation = player.localRotation;
-		DisableRagdoll(true);
+		EnableRagdoll(true);
 	}
 
 	public void forceCrash()
@@ -87,8 +87,8 @@ public class BikeAnimation : MonoBehaviour
 			crashSound.audio.Play();
 			player.parent = null;
 			SlowDownCowBoy(false);
-			Debug.Log("force crash + Disable Ragdoll");
-			DisableRagdoll(true);
+			Debug.Log("force crash + Enable Ragdoll");
+			EnableRagdoll(true);
 		}
 		player.GetComponent<Animator>().enabled=false;
 		BikeScript.crash = true;
@@ -191,7 +191,7 @@ public class BikeAnimation : MonoBehaviour
 				crashSound.audio.Play();
 				player.parent = null;
 				SlowDownCowBoy(false);
-				DisableRagdoll(true);
+				EnableRagdoll(true);
 			}
 			player.GetComponent<Animator>().enabled=false;
 			BikeScript.crash = true;		
@@ -233,24 +233,24 @@ public class BikeAnimation : MonoBehaviour
 
 	}
 	
-	void DisableRagdoll(bool active)
+	void EnableRagdoll(bool active)
 	{
 		Debug.Log("Enabling RagDoll"+active);
 		Component[] rigs = playerRoot.GetComponentsInChildren(typeof(Rigidbody));
-		foreach (Rigidbody A in rigs) {
-			A.isKinematic = !active;
+		foreach (Rigidbody body in rigs) {
+			body.isKinematic = !active;
 		}
 		Component[] cols = playerRoot.GetComponentsInChildren(typeof(Collider));
-		foreach (Collider A in cols) {
-			A.enabled = active;
+		foreach (Collider col in cols) {
+			col.enabled = active;
 		}
 		// RagdollHit is added to each body only on the first call, so repeated calls never stack
 		// components.
 		if(!RagDolled)
 		{
 			RagDolled = true;
-			foreach (Rigidbody A in rigs) {
-				A.gameObject.AddComponent<RagdollHit>();
+			foreach (Rigidbody body in rigs) {
+				body.gameObject.AddComponent<RagdollHit>();
 			}
 		}
 	}
