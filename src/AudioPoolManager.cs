@@ -11,7 +11,7 @@ public class AudioPoolManager : MonoBehaviour {
 		public static AudioPoolManager instance; 
 
 		private Transform t; 
-		private GameObject audioSourceComponent; 
+		private GameObject audioEffectPrefab; 
 
 		[HideInInspector] 
 		public List<AudioPool> audioPool = new List<AudioPool>();
@@ -26,7 +26,7 @@ public class AudioPoolManager : MonoBehaviour {
 		void Awake(){
 				instance = this; 
 				t = transform; 
-				audioSourceComponent = Resources.Load ("AudioEffect") as GameObject;
+				audioEffectPrefab = Resources.Load ("AudioEffect") as GameObject;
 		}
 		void Start () {
 				InitSpawn();
@@ -38,7 +38,7 @@ public class AudioPoolManager : MonoBehaviour {
 								// The objects, objectToSpawnNumbers and is3DEffect lists are read
 								// by the same index and must be equally long.
 								for(int k=0; k<audioPool[i].objectToSpawnNumbers[j]; k++){
-										GameObject go = Instantiate(audioSourceComponent) as GameObject;
+										GameObject go = Instantiate(audioEffectPrefab) as GameObject;
 										AudioSource audio = go.audio; 
 										audioPool[i].spawnedObject.Add (go);
 										go.transform.parent = t; 
